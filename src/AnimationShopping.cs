@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class AnimationShopping : MonoBehaviour {
 
-	Animator animatorShop;
+	public Animator animatorShop;
 
 	// Use this for initialization
 	void Start () {

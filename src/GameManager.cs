@@ -5,7 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class GameManager : MonoBehaviour {
-	public StoreButton storebutton;
+	public AnimationShopping storebutton;
 	public int levelIndex;
 	string tr;
 	string fr;
@@ -359,8 +359,8 @@ public class GameManager : MonoBehaviour {
 		if (FourClickTut.activeSelf) {
 			// Restarts the 4 second timer each time the finger lifts while the tap tutorial is
 			// shown.
-			CancelInvoke ("HideTutSwipe");
-			Invoke ("HideTutSwipe", 4.0f);
+			CancelInvoke ("CloseFourClickTut");
+			Invoke ("CloseFourClickTut", 4.0f);
 		}
 		
 	}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using Random = System.Random;
 
 /// <summary>
 /// Places a word's letters along a path of cells that touch by side or corner in an n by n grid,
