@@ -47,10 +47,7 @@ namespace UnityEngine {
 	}
 
 	public class AndroidJavaProxy {
-		public readonly string javaInterface;
-
 		public AndroidJavaProxy (string javaInterface) {
-			this.javaInterface = javaInterface;
 		}
 
 		// The Java side's call: the handler of that name, private ones included.

@@ -25,10 +25,6 @@ namespace UnityEngine {
 			return !(a == b);
 		}
 
-		public override string ToString () {
-			return name;
-		}
-
 		public static T Instantiate<T> (T original) where T : Object {
 			return (T)(Object)Engine.Clone ((GameObject)(Object)original);
 		}
