@@ -2,10 +2,8 @@
 // (frames, touches, screen) and takes the player's commands from standard input.
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text;
-using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
 
