@@ -17,7 +17,7 @@ public class ButtonController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		gameobject = GetComponent<GameObject>();
+		gameobject = gameObject;
 		text = GetComponentInChildren<Text>();
 		button = GetComponent<Button>();
 		animator = GetComponent<Animator>();

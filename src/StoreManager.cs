@@ -265,7 +265,7 @@ public class StoreManager : MonoBehaviour {
 				StopCoroutine("UpdateSekeText");
 				// The running animation is stopped first so two counters do not write the text at
 				// the same time.
-				StartCoroutine(UpdateSekeText(balance));
+				StartCoroutine("UpdateSekeText", balance);
 
 				if(amountAdded>0)
 				{

@@ -170,7 +170,7 @@ public class TableGenerator {
 	/// </summary>
 	public void SortNeighbors(int shuffleIndex , int difficulty){
 		for(int i = 0 ;i < 8 ;i++){
-			for(int j = 1 ;j < 8  ; j++){
+			for(int j = 0 ;j < 8  ; j++){
 				if(Neighbors[i,2] > Neighbors[j,2]){
 					int[] temp = new int[3];
 					temp[0] = Neighbors[j , 0];

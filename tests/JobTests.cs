@@ -196,6 +196,11 @@ public class JobTests {
 		Assert.Contains ("sound: giftCoin", given);
 		Assert.InRange (Session.Coins (given), 1, 29);
 		Assert.Equal (30, Session.Coins (game.Do ("wait 1", "look")));
+		// A second gain within the count takes over from the first: the counter never goes back.
+		string counted = game.Do (new[] { "tap Instagram", "wait 1", "tap Share" }.Concat (Enumerable.Repeat (new[] { "wait 0.1", "look" }, 30).SelectMany (c => c)).ToArray ());
+		int[] shown = System.Text.RegularExpressions.Regex.Matches (counted, @"Coins: (\d+)").Select (m => int.Parse (m.Groups [1].Value)).ToArray ();
+		Assert.Equal (shown.OrderBy (c => c), shown);
+		Assert.Equal (90, shown.Last ());
 	}
 
 	[Fact]

@@ -92,7 +92,11 @@ namespace UnityEngine {
 			return c;
 		}
 
+		// Only components and interfaces can be asked for; anything else throws, as in Unity.
 		public T GetComponent<T> () {
+			if (!typeof (Component).IsAssignableFrom (typeof (T)) && !typeof (T).IsInterface) {
+				throw new ArgumentException ("GetComponent requires that the requested component '" + typeof (T).Name + "' derives from MonoBehaviour or Component or is an interface.");
+			}
 			return components.OfType<T> ().FirstOrDefault ();
 		}
 
@@ -132,10 +136,10 @@ namespace UnityEngine {
 		}
 
 		// Calls a method of the script by name, private ones too, as the engine does; an exception is logged.
-		internal object Call (string method) {
-			MethodInfo m = GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+		internal object Call (string method, params object[] args) {
+			MethodInfo m = GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.GetTypeArray (args), null);
 			try {
-				return m == null ? null : m.Invoke (this, null);
+				return m == null ? null : m.Invoke (this, args);
 			} catch (TargetInvocationException e) {
 				Debug.Log (e.InnerException);
 				return null;
@@ -210,8 +214,8 @@ namespace UnityEngine {
 			r.Step ();
 		}
 
-		public void StartCoroutine (string methodName) {
-			Engine.Routine r = new Engine.Routine { owner = this, name = methodName, steps = (IEnumerator)Call (methodName) };
+		public void StartCoroutine (string methodName, object value = null) {
+			Engine.Routine r = new Engine.Routine { owner = this, name = methodName, steps = (IEnumerator)(value == null ? Call (methodName) : Call (methodName, value)) };
 			Engine.routines.Add (r);
 			r.Step ();
 		}
