@@ -36,7 +36,7 @@ public class ButtonController : MonoBehaviour {
 
 	public void OnPointerDown () {
 		if (isActive) {
-			GameManager.instance.Clickled = true;
+			GameManager.instance.Clicked = true;
 			OnClicked();
 		}
 	

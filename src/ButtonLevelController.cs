@@ -9,12 +9,12 @@ public class ButtonLevelController : MonoBehaviour {
 		MenuManager.instance.LoadLevel (index);
 	}
 
-	public void SetIndex(int inINdex,int text){
-		index = inINdex;
+	public void SetIndex(int inIndex,int number){
+		index = inIndex;
 		// Shown number is one-based; levels beyond the reached one become non-interactable.
-		GetComponentInChildren<Text>().text = (text + 1).ToString () ;
+		GetComponentInChildren<Text>().text = (number + 1).ToString () ;
 		
-		if (MenuManager.instance.levelRiched<inINdex) {
+		if (MenuManager.instance.levelRiched<inIndex) {
 			GetComponent<Button>().interactable = false;
 		}
 	}

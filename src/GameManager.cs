@@ -39,8 +39,8 @@ public class GameManager : MonoBehaviour {
 	//extra letter index
 	List<KeyValuePair<int, int>> ExtraIndex;
 	int TableSize;
-	//checkWin is in prosses of checking for reverse animation and win method
-	bool inProsses;
+	//checkWin is in process of checking for reverse animation and win method
+	bool inProcess;
 	bool gameOver;
 	GameObject[] panelver;
 	GameObject[,] buttons;
@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour {
 	bool clicked;
 	public GameObject FourClickTut;
 	int counterFourClickTut;
-	public bool Clickled {
+	public bool Clicked {
 		get {
 			return clicked;
 		}
@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour {
 	public GameObject addHintTut;
 	public GameObject hideTut;
 
-	bool firstRegeneateTut;
+	bool firstRegenerateTut;
 	bool firstAddHintTut;
 	bool firsthideTut;
 	public GameObject showTextPanel_Tut;
@@ -115,19 +115,19 @@ public class GameManager : MonoBehaviour {
 
 		IAPBazzar.instance.AddToGoodBalanceChangedListeners (onGoodBalanceChanged);
 		Application.targetFrameRate = 60;
-		CatchNum ();
+		ReadNameAndTranslation ();
 		buttonList = new List<ButtonController> ();
 		instance = this;
 
 		//number of extra characters in  game 
 		CalculateNumberOfExtraButton ();
-		string[,] x = Tableinfo ();
+		string[,] table = Tableinfo ();
 
 		//create buttons
 		buttons = new GameObject[sotun, satr];
 		panelver = new GameObject[sotun];
 		CreateButton ();
-		SetText (x);
+		SetText (table);
 //hint letter
 
 		numberOfHintLetters = SaveSystem.Instance.GetNumberOfHintLetters ();
@@ -184,7 +184,7 @@ public class GameManager : MonoBehaviour {
 				CloseFourClickTut ();
 			}
 			CheckGame ();
-			Clickled = false;
+			Clicked = false;
 		}
 
 		if (Input.GetMouseButton (0)) {
@@ -264,7 +264,7 @@ public class GameManager : MonoBehaviour {
 		sotun = TableSize;
 		return Table;
 	}
-	void SetText (string[,] inString) {
+	void SetText (string[,] inTable) {
 		topText.text = RTLService.RTL.GetText (inText, RTLService.RTL.NumberFormat.Arabic, false, 0);
 
 		showTextCount.text = RTLService.RTL.GetText ("حرفی", RTLService.RTL.NumberFormat.Arabic, false, 0) + " " + RTLService.RTL.GetText (RemoveExtraChar (inTranslate).Length.ToString (), RTLService.RTL.NumberFormat.Arabic, false, 0);
@@ -273,7 +273,7 @@ public class GameManager : MonoBehaviour {
 		for (int i = 0; i < sotun; i++) {
 			for (int j = 0; j < satr; j++) {
 				// An underscore marks an empty cell, which is deactivated so it cannot be swiped.
-				buttons [i, j].GetComponentInChildren<Text> ().text = inString [i, j].ToUpper ();
+				buttons [i, j].GetComponentInChildren<Text> ().text = inTable [i, j].ToUpper ();
 				// Grid letters belong to the translation, so they use the font of the other
 				// language.
 				if (SaveSystem.Instance.GetCurrentLanguage () == "english") {
@@ -291,9 +291,9 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Catchs the number of characters in each chapters
+	/// Reads the level's word and its translation
 	/// </summary>
-	public void CatchNum () {
+	public void ReadNameAndTranslation () {
 		//Reads String From Resource 
 		string[] data = DataParser.Instance.GetNameAndTranslation ();
 		inText = data [0];
@@ -301,7 +301,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void OnMouseEnter (string inString, ButtonController inButton) {
-		if (inProsses) {
+		if (inProcess) {
 			return;
 		}
 		// A letter is accepted when it is the first of a swipe, or unlocked and within one row and
@@ -334,7 +334,7 @@ public class GameManager : MonoBehaviour {
 
 	public void CheckGame () {
 		if (!gameOver) {
-			if (inProsses) {
+			if (inProcess) {
 				return;
 			}
 			ShowFourClickTut ();
@@ -350,7 +350,7 @@ public class GameManager : MonoBehaviour {
 				buttonList.Clear ();
 				GameWon ();
 			} else if (buttonList.Count > 0) {
-				inProsses = true;
+				inProcess = true;
 				StartCoroutine ("Reversecoroutine");
 			}
 		}
@@ -394,8 +394,8 @@ public class GameManager : MonoBehaviour {
 
 	public void CloseRegenerateTutorial () {
 		regenerateTut.gameObject.SetActive (false);
-		firstRegeneateTut = true;
-		// The tutorial's regenerate is free because firstRegeneateTut is set just before ResetGame
+		firstRegenerateTut = true;
+		// The tutorial's regenerate is free because firstRegenerateTut is set just before ResetGame
 		// runs.
 		Invoke ("ResetGame", 0.75f);
 		Invoke ("AddHintTutorial", 1.75f);
@@ -494,7 +494,7 @@ public class GameManager : MonoBehaviour {
 		}
 		// Cleared only after the animation ends; while set, swipes, hints, hides and resets are
 		// all ignored.
-		inProsses = false;
+		inProcess = false;
 
 
 	}
@@ -532,14 +532,14 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void CheckNextLevel () {
-		int currentlvl = SaveSystem.Instance.GetCurrentIndex ();
-		currentlvl++;
+		int nextLevel = SaveSystem.Instance.GetCurrentIndex ();
+		nextLevel++;
 
 		// Only advances when another level exists in the current language; otherwise the reached
 		// level is still saved and the player goes back to the menu.
-		if (DataParser.Instance.GetNumberOfCurrentLanguageLevels () > currentlvl) {
-			SaveSystem.Instance.SetCurrentLevelIndex (currentlvl);
-			SaveSystem.Instance.SetLanguageLevelRiched (currentlvl);
+		if (DataParser.Instance.GetNumberOfCurrentLanguageLevels () > nextLevel) {
+			SaveSystem.Instance.SetCurrentLevelIndex (nextLevel);
+			SaveSystem.Instance.SetLanguageLevelRiched (nextLevel);
 			TextAsset markLevelObj = Resources.Load (SaveSystem.Instance.GetCurrentLanguage () + "Chapter") as TextAsset;
 			// The chapter file holds one level number per line, split on the newline character.
 			string[] levelsArray = markLevelObj.text.Split (Convert.ToChar (10));
@@ -550,8 +550,8 @@ public class GameManager : MonoBehaviour {
 			    SaveSystem.Instance.GetLanguageLevelRiched () == SaveSystem.Instance.GetCurrentIndex () &&
 			    SaveSystem.Instance.GetLanguageChapterRiched () < 7
 			) {
-				foreach (var tu in levelsArray) {
-					if (int.Parse (tu) == currentlvl) {
+				foreach (var level in levelsArray) {
+					if (int.Parse (level) == nextLevel) {
 						validNextLevel = false;
 						return;
 					}
@@ -559,7 +559,7 @@ public class GameManager : MonoBehaviour {
 			}
 			validNextLevel = true;
 		} else {
-			SaveSystem.Instance.SetLanguageLevelRiched (currentlvl);
+			SaveSystem.Instance.SetLanguageLevelRiched (nextLevel);
 			validNextLevel = false;
 		}
 	}
@@ -591,17 +591,17 @@ public class GameManager : MonoBehaviour {
 
 
 		Application.targetFrameRate = 60;
-		CatchNum ();
+		ReadNameAndTranslation ();
 		buttonList = new List<ButtonController> ();
 		instance = this;
 		CalculateNumberOfExtraButton ();
-		string[,] x = Tableinfo ();
+		string[,] table = Tableinfo ();
 
 		buttons = new GameObject[sotun, satr];
 		panelver = new GameObject[sotun];
 
 		CreateButton ();
-		SetText (x);
+		SetText (table);
 
 		numberOfHintLetters = SaveSystem.Instance.GetNumberOfHintLetters ();
 		UpdateText ();
@@ -641,7 +641,7 @@ public class GameManager : MonoBehaviour {
 		if (showText.text == RTLService.RTL.GetText (inTranslate, RTLService.RTL.NumberFormat.Arabic, false, 0)) {
 			return;
 		}
-		if (inProsses) {
+		if (inProcess) {
 			return;
 		}
 		if (buttonList.Count > 0) {
@@ -680,7 +680,7 @@ public class GameManager : MonoBehaviour {
 		if (showText.text == RTLService.RTL.GetText (inTranslate, RTLService.RTL.NumberFormat.Arabic, false, 0)) {
 			return;
 		}
-		if (inProsses) {
+		if (inProcess) {
 			return;
 		}
 		if (buttonList.Count > 0) {
@@ -722,22 +722,22 @@ public class GameManager : MonoBehaviour {
 		if (showText.text == RTLService.RTL.GetText (inTranslate, RTLService.RTL.NumberFormat.Arabic, false, 0)) {
 			return;
 		}
-		if (inProsses) {
+		if (inProcess) {
 			return;
 		}
 		if (buttonList.Count > 0) {
 			return;
 		}
 
-		if (firstRegeneateTut || (IAPBazzar.instance.GetItemBalance ("currency_seke") >= IAPBazzar.instance.GetItemPriceByItemId ("regenerate_table"))) {
+		if (firstRegenerateTut || (IAPBazzar.instance.GetItemBalance ("currency_seke") >= IAPBazzar.instance.GetItemPriceByItemId ("regenerate_table"))) {
 
 			audioSource.PlayOneShot (Regenerate_Hint_Sound);
 
-			inProsses = true;
-			if (!firstRegeneateTut) {
+			inProcess = true;
+			if (!firstRegenerateTut) {
 				IAPBazzar.instance.GiveItem ("currency_seke", -IAPBazzar.instance.GetItemPriceByItemId ("regenerate_table"), false);
 			}
-			firstRegeneateTut = false;
+			firstRegenerateTut = false;
 			// Wraps to 0 instead of overflowing when incremented at int.MaxValue - 1.
 			numberOfResetGame = (numberOfResetGame + 1) % int.MaxValue;
 			SaveSystem.SetInt ("numberOfResetGame", numberOfResetGame);
@@ -760,8 +760,8 @@ public class GameManager : MonoBehaviour {
 				}
 			}
 
-			string[,] x = Tableinfo ();
-			SetText (x);
+			string[,] table = Tableinfo ();
+			SetText (table);
 			HideExtraButton ();
 
 			// buttonList is filled here only so ResetGamecoroutine can play each cell back to
@@ -788,7 +788,7 @@ public class GameManager : MonoBehaviour {
 		}
 		buttonList.Clear ();
 
-		inProsses = false;
+		inProcess = false;
 	}
 
 	public void onGoodBalanceChanged (Soomla.Store.VirtualGood good, int balance, int amountAdded) {

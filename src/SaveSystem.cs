@@ -88,16 +88,16 @@ public class SaveSystem : MonoBehaviour {
         return PlayerPrefs.GetInt("currentLevelIndex", 0);
     }
 
-    public void SetCurrentLevelIndex(int inINdex)
+    public void SetCurrentLevelIndex(int inIndex)
     {
-        PlayerPrefs.SetInt("currentLevelIndex", inINdex);
+        PlayerPrefs.SetInt("currentLevelIndex", inIndex);
     }
 
-    public void SetNumberOfHintLetters(int inIndex)
+    public void SetNumberOfHintLetters(int inNumber)
     {
         // Key is language + level index + name, e.g. "en" and 3 give "en3numberOfHintLetters", so
         // counts are kept per level.
-        PlayerPrefs.SetInt(GetCurrentLanguage() + GetCurrentIndex()+"numberOfHintLetters", inIndex);
+        PlayerPrefs.SetInt(GetCurrentLanguage() + GetCurrentIndex()+"numberOfHintLetters", inNumber);
     }
 
     public int GetNumberOfHintLetters()
@@ -105,9 +105,9 @@ public class SaveSystem : MonoBehaviour {
         return PlayerPrefs.GetInt(GetCurrentLanguage() + GetCurrentIndex() + "numberOfHintLetters", 0);
     }
 
-    public void SetNumberOfHideButtons(int inIndex)
+    public void SetNumberOfHideButtons(int inNumber)
     {
-        PlayerPrefs.SetInt(GetCurrentLanguage() + GetCurrentIndex() + "NumberOfHideButtons", inIndex);
+        PlayerPrefs.SetInt(GetCurrentLanguage() + GetCurrentIndex() + "NumberOfHideButtons", inNumber);
     }
 
     public int GetNumberOfHideButtons()

@@ -7,13 +7,13 @@ using UnityEngine.UI;
 public class ScrollController : MonoBehaviour {
 
     RectTransform panelTransform;
-    ScrollRect scrolRect;
+    ScrollRect scrollRect;
 
     float offset;
 
     Vector2 newAnchoredPosition;
 
-    bool bIsmouseUP = false;
+    bool isMouseUp = false;
 
     bool leftSwiped = false, rightSwiped = false;
 
@@ -33,8 +33,8 @@ public class ScrollController : MonoBehaviour {
     /// </summary>
     public void Init()
     {
-        scrolRect = GetComponent<ScrollRect>();
-        panelTransform = scrolRect.content;
+        scrollRect = GetComponent<ScrollRect>();
+        panelTransform = scrollRect.content;
         // Page width, e.g. content 1000 wide with 5 points gives 200.
         offset = panelTransform.rect.width / numberOfIntrestPoints;
         newAnchoredPosition = panelTransform.anchoredPosition;
@@ -55,17 +55,17 @@ public class ScrollController : MonoBehaviour {
         }
 
         if (Input.GetMouseButtonUp(0))
-            bIsmouseUP = true;
+            isMouseUp = true;
 
 
-        if (bIsmouseUP)
+        if (isMouseUp)
         {
             // Snapping waits until the fling slows below this speed.
-            if (Mathf.Abs(scrolRect.velocity.x) < (1050))
+            if (Mathf.Abs(scrollRect.velocity.x) < (1050))
             {
-                bIsmouseUP = false;
+                isMouseUp = false;
 
-                float v2 = 0f;
+                float snappedX = 0f;
 
                 if (panelTransform.anchoredPosition.x <= 0)
                 {
@@ -74,11 +74,11 @@ public class ScrollController : MonoBehaviour {
                     // -400, x -250 gives -200.
                     if ((Mathf.Abs(panelTransform.anchoredPosition.x % offset)) > (offset/2))
                     {
-                        v2 = Mathf.Ceil(panelTransform.anchoredPosition.x / offset) * offset - offset;
+                        snappedX = Mathf.Ceil(panelTransform.anchoredPosition.x / offset) * offset - offset;
                     }
                     else
                     {
-                        v2 = Mathf.Ceil(panelTransform.anchoredPosition.x / offset) * offset;
+                        snappedX = Mathf.Ceil(panelTransform.anchoredPosition.x / offset) * offset;
                     }
 
                     
@@ -88,11 +88,11 @@ public class ScrollController : MonoBehaviour {
                     // For positive x, Floor rounds down and more than half a page rounds up.
                     if ((Mathf.Abs(panelTransform.anchoredPosition.x % offset)) < (offset / 2))
                     {
-                        v2 = Mathf.Floor(panelTransform.anchoredPosition.x / offset) * offset;
+                        snappedX = Mathf.Floor(panelTransform.anchoredPosition.x / offset) * offset;
                     }
                     else
                     {
-                        v2 = Mathf.Floor(panelTransform.anchoredPosition.x / offset) * offset + offset;
+                        snappedX = Mathf.Floor(panelTransform.anchoredPosition.x / offset) * offset + offset;
                     }
 
                     
@@ -102,26 +102,26 @@ public class ScrollController : MonoBehaviour {
                 // content right.
                 if (leftSwiped)
                 {
-                    v2 = v2 + offset;
+                    snappedX = snappedX + offset;
                     leftSwiped = false;
                 }
                 else if (rightSwiped)
                 {
-                    v2 = v2 - offset;
+                    snappedX = snappedX - offset;
                     rightSwiped = false;
                 }
 
-                v2 = Mathf.Clamp(v2, minXPos, maxXPos);
+                snappedX = Mathf.Clamp(snappedX, minXPos, maxXPos);
 
-                newAnchoredPosition = new Vector2(v2, panelTransform.anchoredPosition.y);
+                newAnchoredPosition = new Vector2(snappedX, panelTransform.anchoredPosition.y);
             }
         }
 
         if (!Input.GetMouseButton(0))
         {
-            if (Mathf.Abs(scrolRect.velocity.x) < (1050))
+            if (Mathf.Abs(scrollRect.velocity.x) < (1050))
             {
-                scrolRect.velocity = Vector2.zero;
+                scrollRect.velocity = Vector2.zero;
                 // Eases 20% of the remaining gap per frame while the pointer is up, so speed
                 // depends on frame rate.
                 panelTransform.anchoredPosition = Vector2.Lerp(panelTransform.anchoredPosition, newAnchoredPosition, 0.2f);
@@ -150,7 +150,7 @@ public class ScrollController : MonoBehaviour {
             rightSwiped = true;
         }
 
-        bIsmouseUP = true;
+        isMouseUp = true;
     }
 
    

@@ -86,20 +86,20 @@ public class Sekemajani : MonoBehaviour {
     public void RateOurGame()
     {
         AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
-        AndroidJavaObject share = new AndroidJavaObject("android.content.Intent");
+        AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
 
         AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 
-        share.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_VIEW"));
+        intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_VIEW"));
         // Opens the store's comment page for this package through the store app set below.
-        share.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", "myket://comment/#Intent;scheme=comment;package=com.GarvalioStudio.zaban;refId=app;end"));
-        share.Call<AndroidJavaObject>("setPackage", "ir.mservices.market");
+        intentObject.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", "myket://comment/#Intent;scheme=comment;package=com.GarvalioStudio.zaban;refId=app;end"));
+        intentObject.Call<AndroidJavaObject>("setPackage", "ir.mservices.market");
 
 
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
-        currentActivity.Call("startActivity", new object[] { share });
+        currentActivity.Call("startActivity", new object[] { intentObject });
         // Rating is only recorded as -1; no coins are given for it.
         if (SaveSystem.GetInt("FirstRateOurGame", 0) != -1)
         {

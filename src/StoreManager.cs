@@ -330,11 +330,11 @@ public class StoreManager : MonoBehaviour {
 	/// Counts the displayed balance up to the new value over about 0.5 to 2 seconds, with longer
 	/// animations for bigger gains; the delay plus the count lasts about 2 seconds in total.
 	/// </summary>
-	IEnumerator UpdateSekeText(int curentbalance)
+	IEnumerator UpdateSekeText(int currentBalance)
 	{
 		// Needs the label to hold a plain integer, which Start and onSoomlaStoreInitialized write.
 		float lastSekeBalance=int.Parse(sekeNumber.text);
-		int inAmount=curentbalance-(int)lastSekeBalance;
+		int inAmount=currentBalance-(int)lastSekeBalance;
 		float inTime=Mathf.Lerp(0.5f,2f,inAmount/2000f);
 		// Steps come from the current frame time. Example: a 1000-coin gain takes 1.25 s and at 60
 		// fps is about 75 steps of roughly 13.3 coins.
@@ -351,7 +351,7 @@ public class StoreManager : MonoBehaviour {
 			// truncating can fall short.
 			if(i==numberOfSteps-1)
 			{
-				sekeNumber.text=string.Empty+curentbalance;
+				sekeNumber.text=string.Empty+currentBalance;
 			}
 			yield return null;
 		}

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class Timer : MonoBehaviour {
 
 	Text timerText;
-	float remainSconds;
+	float remainSeconds;
 	bool isActive;
 	Action timesUp;
 	
@@ -21,18 +21,18 @@ public class Timer : MonoBehaviour {
 	void Update () {
 		if(isActive)
 		{
-			if(remainSconds>0)
+			if(remainSeconds>0)
 			{
-				remainSconds-=Time.deltaTime;
+				remainSeconds-=Time.deltaTime;
 			}
 			else 
 			{
-				remainSconds=0;
+				remainSeconds=0;
 				isActive=false;
 				timesUp();
 			}
 
-			timerText.text=FormatTime((int)remainSconds);
+			timerText.text=FormatTime((int)remainSeconds);
 		}
 	}
 
@@ -42,7 +42,7 @@ public class Timer : MonoBehaviour {
 		if(seconds > 0)
 		{
 		timerText=GetComponent<Text>();
-		remainSconds=seconds;
+		remainSeconds=seconds;
 		isActive=true;
 		timesUp=inTimesUp;
 		}

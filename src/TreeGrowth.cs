@@ -14,23 +14,23 @@ public class TreeGrowth : MonoBehaviour {
 	public AudioSource backGroundSound;
 
 	CanvasGroup mainCanvasGroup;
-	GameObject mainMenuPanle;
+	GameObject mainMenuPanel;
 	GameObject settingButton;
 
 	void Start () {
 
-		float wRatio = (float)Screen.width / (float)1080;
-		float HRatio = (float)Screen.height/(float)1920;
+		float widthRatio = (float)Screen.width / (float)1080;
+		float heightRatio = (float)Screen.height/(float)1920;
 
-        // Scales by the aspect ratio relative to 1080x1920. A 1080x2160 screen gives wRatio 1 and
-        // HRatio 1.125, so the scale is multiplied by 1.125.
-        transform.localScale*=(HRatio/wRatio);
+        // Scales by the aspect ratio relative to 1080x1920. A 1080x2160 screen gives widthRatio 1
+        // and heightRatio 1.125, so the scale is multiplied by 1.125.
+        transform.localScale*=(heightRatio/widthRatio);
 
 		// Selecting a language rebuilds the tree for that language's progress.
 		MenuManager.instance.myLanguageSelected += GrowingTrees;
 
 		mainCanvasGroup = GameObject.FindGameObjectWithTag ("MainCanvas").GetComponent<CanvasGroup> ();
-		mainMenuPanle = GameObject.FindGameObjectWithTag ("MainMenuPanel");
+		mainMenuPanel = GameObject.FindGameObjectWithTag ("MainMenuPanel");
 		settingButton = GameObject.FindGameObjectWithTag ("SettingButton");
 
 		GrowingTrees ();
@@ -49,11 +49,11 @@ public class TreeGrowth : MonoBehaviour {
 		}
 
 		int levelNumbers = MenuManager.instance.numberOfLevels;
-		int levelRishced = SaveSystem.Instance.GetLanguageLevelRiched();
-		TextAsset ta = Resources.Load(SaveSystem.Instance.GetCurrentLanguage()+"Chapter") as TextAsset;
+		int levelReached = SaveSystem.Instance.GetLanguageLevelRiched();
+		TextAsset chapterFile = Resources.Load(SaveSystem.Instance.GetCurrentLanguage()+"Chapter") as TextAsset;
 		// Splits the file on newline. Each line must parse as an int, and at least seven lines are
 		// read as ascending level thresholds.
-		string[] chapters = ta.text.Split(System.Convert.ToChar(10));
+		string[] chapters = chapterFile.text.Split(System.Convert.ToChar(10));
 		// Clears the glows, the saved prize and the note before the stage is recomputed.
 		SetPrizeParameter (-1, false);
 		int i;
@@ -61,19 +61,19 @@ public class TreeGrowth : MonoBehaviour {
 		// The stage is the first chapter whose threshold exceeds the level reached. With
 		// thresholds 10 and 20, level 15 gives stage 1. Reaching the seventh threshold gives stage
 		// 7.
-		if (levelRishced < int.Parse (chapters [0]))
+		if (levelReached < int.Parse (chapters [0]))
 			i = 0;
-		else if (levelRishced < int.Parse (chapters [1]))
+		else if (levelReached < int.Parse (chapters [1]))
 			i = 1;
-		else if (levelRishced < int.Parse (chapters [2]))
+		else if (levelReached < int.Parse (chapters [2]))
 			i = 2;
-		else if (levelRishced < int.Parse (chapters [3]))
+		else if (levelReached < int.Parse (chapters [3]))
 			i = 3;
-		else if (levelRishced < int.Parse (chapters [4]))
+		else if (levelReached < int.Parse (chapters [4]))
 			i = 4;
-		else if (levelRishced < int.Parse (chapters [5]))
+		else if (levelReached < int.Parse (chapters [5]))
 			i = 5;
-		else if (levelRishced < int.Parse (chapters [6]))
+		else if (levelReached < int.Parse (chapters [6]))
 			i = 6;
 		else {
 			i = 7;
@@ -123,8 +123,8 @@ public class TreeGrowth : MonoBehaviour {
 	void SetPrizeParameter(int index, bool enable=true)
 	{
 		if (index == -1) {
-			foreach (GameObject tree in TreeGlows) {
-				tree.SetActive (false);
+			foreach (GameObject glow in TreeGlows) {
+				glow.SetActive (false);
 			}
 		} else
 			TreeGlows [index].SetActive (enable);
@@ -134,13 +134,13 @@ public class TreeGrowth : MonoBehaviour {
 
 		PrizeNote.SetActive (enable);
 		if(enable)
-			SetprizeNoteText (index);
+			SetPrizeNoteText (index);
 
 
 		// The menu is only disabled here. Hiding the note does not restore it.
 		if(enable){
 			mainCanvasGroup.blocksRaycasts=!enable;
-			mainMenuPanle.SetActive(!enable);
+			mainMenuPanel.SetActive(!enable);
 			settingButton.SetActive(!enable);
 			backGroundSound.Pause();
 		}
@@ -153,7 +153,7 @@ public class TreeGrowth : MonoBehaviour {
 	
 	}
 
-	void SetprizeNoteText (int index)
+	void SetPrizeNoteText (int index)
 	{
 		if (index == 0)
 			prizeNoteText.text = "ﯽﺘﺷﺎﮐ ور ﺶﻧاد لﺎﻬﻧ\nﻪﻨﮑﯿﻣ ﺪﺷر لﺎﻬﻧ ﻦﯾا ﻞﺣاﺮﻣ ندﺮﮐ در ﺎﺑ\nﻦﮐ ﺲﻤﻟ ور لﺎﻬﻧ عوﺮﺷ یاﺮﺑ";
