@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 public class DataParser : MonoBehaviour {
 	string[] WordInFile;
@@ -54,7 +53,7 @@ public class DataParser : MonoBehaviour {
 				string fileTxt = file.text.Trim();
 				// One level per line-feed line; each line holds a word and its translation split
 				// by a tab.
-				WordInFile= fileTxt.Split(Convert.ToChar(10));
+				WordInFile= fileTxt.Split('\n');
 
 			}
 		}
@@ -63,7 +62,7 @@ public class DataParser : MonoBehaviour {
 	public string[] GetNameAndTranslation(){
 
 		// The saved index must be below the count from ParseCurrentLanguageText.
-		return WordInFile[SaveSystem.Instance.GetCurrentIndex()].Split(Convert.ToChar(9));
+		return WordInFile[SaveSystem.Instance.GetCurrentIndex()].Split('\t');
 	}
 	public int GetNumberOfCurrentLanguageLevels(){
 		if (WordInFile.Length==0) {

@@ -7,8 +7,6 @@ using System.Collections.Generic;
 public class GameManager : MonoBehaviour {
 	public AnimationShopping storebutton;
 	public int levelIndex;
-	string tr;
-	string fr;
 	public Text ctLevel;
 	int numberOfResetGame;
 	int currentLevel;
@@ -17,7 +15,6 @@ public class GameManager : MonoBehaviour {
 	AudioSource audioSource;
 	int soundIndex;
 	int numberOfHideButtons;
-	string updateTextHint;
 	int numberOfHintLetters;
 	public Animator animatorShop;
 	TableGenerator tableGenerator;
@@ -99,7 +96,7 @@ public class GameManager : MonoBehaviour {
 			AudioListener.volume = 0;
 		}
 
-		FourClickTut.gameObject.SetActive (false);
+		FourClickTut.SetActive (false);
 		currentLevel = SaveSystem.Instance.GetCurrentIndex () + 1;
 
 		//reset tutorial
@@ -248,21 +245,18 @@ public class GameManager : MonoBehaviour {
 			tableGenerator = new TableGenerator ();
 		}
 
-		//replace tr to fr
-		tr = "آ";
-		fr = "ا";
 		// The win check compares against this string, so the grid is built from the same form with
 		// the madda alef folded to plain alef; the on-screen answer after a win still uses
 		// inTranslate with the original letter.
-		cleanInTranslate = inTranslate.Replace (tr, fr);
+		cleanInTranslate = inTranslate.Replace ("آ", "ا");
 		// Seed is currentLevel plus numberOfResetGame, so the same level and reset count always
 		// produce the same grid; each regeneration bumps the count to get a new layout. The
 		// generator also returns the positions of decoy letters in ExtraIndex and the square size
 		// in TableSize.
-		string[,] Table = tableGenerator.MakeArray (RemoveExtraChar (cleanInTranslate), numberOfExtraButton, SaveSystem.Instance.GetCurrentLanguage () == "english", out ExtraIndex, currentLevel + numberOfResetGame, out TableSize);
+		string[,] table = tableGenerator.MakeArray (RemoveExtraChar (cleanInTranslate), numberOfExtraButton, SaveSystem.Instance.GetCurrentLanguage () == "english", out ExtraIndex, currentLevel + numberOfResetGame, out TableSize);
 		satr = TableSize;
 		sotun = TableSize;
-		return Table;
+		return table;
 	}
 	void SetText (string[,] inTable) {
 		topText.text = RTLService.RTL.GetText (inText, RTLService.RTL.NumberFormat.Arabic, false, 0);
@@ -344,7 +338,6 @@ public class GameManager : MonoBehaviour {
 			// RTL.GetText with the same arguments and the spaces removed by RemoveExtraChar.
 			if (showText.text == RTLService.RTL.GetText (RemoveExtraChar (cleanInTranslate), RTLService.RTL.NumberFormat.Arabic, false, 0)) {
 				
-				showText.text = null;
 				showText.text = RTLService.RTL.GetText (inTranslate, RTLService.RTL.NumberFormat.Arabic, false, 0);
 				
 				buttonList.Clear ();
@@ -366,7 +359,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void CloseFourClickTut () {
-		FourClickTut.gameObject.SetActive (false);
+		FourClickTut.SetActive (false);
 		counterFourClickTut = 0;
 	}
 
@@ -376,7 +369,7 @@ public class GameManager : MonoBehaviour {
 		if (buttonList.Count == 1) {
 			counterFourClickTut++;
 			if (counterFourClickTut >= 4) {
-				FourClickTut.gameObject.SetActive (true);
+				FourClickTut.SetActive (true);
 			}
 		} else {
 			counterFourClickTut = 0;
@@ -388,12 +381,12 @@ public class GameManager : MonoBehaviour {
 	void RegenerateTutorial () {
 		int level = SaveSystem.Instance.GetCurrentIndex ();
 		if (level == 1) {
-			regenerateTut.gameObject.SetActive (true);
+			regenerateTut.SetActive (true);
 		}
 	}
 
 	public void CloseRegenerateTutorial () {
-		regenerateTut.gameObject.SetActive (false);
+		regenerateTut.SetActive (false);
 		firstRegenerateTut = true;
 		// The tutorial's regenerate is free because firstRegenerateTut is set just before ResetGame
 		// runs.
@@ -407,12 +400,12 @@ public class GameManager : MonoBehaviour {
 	void AddHintTutorial () {
 		int level = SaveSystem.Instance.GetCurrentIndex ();
 		if (level == 1) {
-			addHintTut.gameObject.SetActive (true);
+			addHintTut.SetActive (true);
 		}
 	}
 
 	public void CloseAddHintTutorial () {
-		addHintTut.gameObject.SetActive (false);
+		addHintTut.SetActive (false);
 		SaveSystem.SetInt ("firstaddHintTut", 1);
 		firstAddHintTut = true;
 		// AddHintLetter reads firstAddHintTut to skip the coin charge for this one hint.
@@ -420,36 +413,36 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void HideTutorial () {
-		hideTut.gameObject.SetActive (true);
+		hideTut.SetActive (true);
 
 	}
 
 	public void CloseHideTutorial () {
-		hideTut.gameObject.SetActive (false);
+		hideTut.SetActive (false);
 		firsthideTut = true;
 		Invoke ("AddNumberOfHide", 0.5f);
 		SaveSystem.SetInt ("firsthideTut", 1);
 	}
 
 	void SwipeTutorial () {
-		Swipe_Tut.gameObject.SetActive (true);
+		Swipe_Tut.SetActive (true);
 	}
 
 	public void CloseSwipeTutorial () {
-		Swipe_Tut.gameObject.SetActive (false);
+		Swipe_Tut.SetActive (false);
 	}
 
 	void showTextTutorial () {
 		int level = SaveSystem.Instance.GetCurrentIndex ();
 		if (level == 0) {
-			showTextPanel_Tut.gameObject.SetActive (true);
+			showTextPanel_Tut.SetActive (true);
 			showTextCount_Tut.text = RTLService.RTL.GetText ("حرفی", RTLService.RTL.NumberFormat.Arabic, false, 0) + " " + RTLService.RTL.GetText (RemoveExtraChar (inTranslate).Length.ToString (), RTLService.RTL.NumberFormat.Arabic, false, 0);
 		}
 
 	}
 
 	public void CloseshowTextTutorial () {
-		showTextPanel_Tut.gameObject.SetActive (false);
+		showTextPanel_Tut.SetActive (false);
 		Invoke ("SwipeTutorial", 0.5f);
 	}
 
@@ -457,12 +450,12 @@ public class GameManager : MonoBehaviour {
 		topText_Tut.text = RTLService.RTL.GetText (inText, RTLService.RTL.NumberFormat.Arabic, false, 0);
 		int level = SaveSystem.Instance.GetCurrentIndex ();
 		if (level == 0) {
-			topTextPanel_Tut.gameObject.SetActive (true);
+			topTextPanel_Tut.SetActive (true);
 		}
 	}
 
 	public void CloseTopTextTutorial () {
-		topTextPanel_Tut.gameObject.SetActive (false);
+		topTextPanel_Tut.SetActive (false);
 		Invoke ("showTextTutorial", 0.5f);
 	}
 
@@ -542,7 +535,7 @@ public class GameManager : MonoBehaviour {
 			SaveSystem.Instance.SetLanguageLevelRiched (nextLevel);
 			TextAsset markLevelObj = Resources.Load (SaveSystem.Instance.GetCurrentLanguage () + "Chapter") as TextAsset;
 			// The chapter file holds one level number per line, split on the newline character.
-			string[] levelsArray = markLevelObj.text.Split (Convert.ToChar (10));
+			string[] levelsArray = markLevelObj.text.Split ('\n');
 			// When the new level is the furthest reached and fewer than 7 chapters are open, a
 			// level listed in the chapter file ends the session at the menu instead of loading it
 			// directly.
@@ -577,7 +570,7 @@ public class GameManager : MonoBehaviour {
 		currentLevel = SaveSystem.Instance.GetCurrentIndex () + 1;
 		HintLetterButton.interactable = true;
 		RegenationButton.interactable = true;
-		FourClickTut.gameObject.SetActive (false);
+		FourClickTut.SetActive (false);
 
 		Invoke ("RegenerateTutorial", 1);
 		gameOver = false;
@@ -668,9 +661,7 @@ public class GameManager : MonoBehaviour {
 		if (numberOfHintLetters > 0) {
 			// The hint shows the first numberOfHintLetters letters of the answer with spaces
 			// removed, e.g. 2 hints on "hello" gives "he".
-			updateTextHint = RemoveExtraChar (inTranslate).Substring (0, numberOfHintLetters);
-
-			showText.text = RTLService.RTL.GetText (updateTextHint, RTLService.RTL.NumberFormat.Arabic, false, 0);
+			showText.text = RTLService.RTL.GetText (RemoveExtraChar (inTranslate).Substring (0, numberOfHintLetters), RTLService.RTL.NumberFormat.Arabic, false, 0);
 		} else {
 			showText.text = null;
 		}
@@ -806,7 +797,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	string RemoveExtraChar (string inString) {
 		inString = inString.Trim ();
-		inString = inString.Replace (@" ", string.Empty);
+		inString = inString.Replace (" ", string.Empty);
 		return inString;
 	}
 }

@@ -21,7 +21,7 @@ public class OnSaleBanner : MonoBehaviour {
 		GetComponentsInChildren<Text>()[1].enabled = true;
 		// Shown old price = discounted price plus the percent of it, e.g. 30% with saleAmount 70
 		// shows 91.
-		GetComponentsInChildren<Text>()[1].text = (string.Empty+(float)(((SaleAmountPercent*saleAmount)/100)+saleAmount));
+		GetComponentsInChildren<Text>()[1].text = (string.Empty+(((SaleAmountPercent*saleAmount)/100)+saleAmount));
 	}
 
 	public void HideSaleBanner(){

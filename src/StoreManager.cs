@@ -271,7 +271,7 @@ public class StoreManager : MonoBehaviour {
 				{
 				if(coinParticle==null)
 					{
-						coinParticle=Instantiate(coinParticlePrefab,IAPBazzar.instance.coinParticlePosition,Quaternion.identity) as GameObject;
+						coinParticle=Instantiate(coinParticlePrefab,IAPBazzar.instance.coinParticlePosition,Quaternion.identity);
 					}
 				else
 				{
@@ -339,7 +339,7 @@ public class StoreManager : MonoBehaviour {
 		// Steps come from the current frame time. Example: a 1000-coin gain takes 1.25 s and at 60
 		// fps is about 75 steps of roughly 13.3 coins.
 		int numberOfSteps=(int)(inTime/Time.deltaTime);
-		float addAmount=(float)inAmount/(float)numberOfSteps;
+		float addAmount=(float)inAmount/numberOfSteps;
 
 		yield return new WaitForSeconds(2f-inTime);
 

@@ -23,33 +23,30 @@ public class TableGenerator {
         Rnd = new Random(shuffleIndex);
         Rnd2 = new Random(shuffleIndex + 3);
         string extraS;
-        double m=0;
-        m = difficulty;
+        int m;
         // The word plus extras is capped at 16 cells. Example: a 5-letter word at difficulty 14
         // gets 11 extras, and ceil(sqrt(16)) gives a 4x4 grid.
         if (16 - len < difficulty)
             m = 16 - len;
         else
             m = difficulty;
-        double out1 = Math.Ceiling(Math.Sqrt(len + m));
-        int n = (int)out1;
+        int n = (int)Math.Ceiling(Math.Sqrt(len + m));
         string[,] arr = new string[n, n];
         size = n;
         TableSize = n;
         if (isFarsi)
         {
-            extraS = CreateExtra(sinput, (int)m, FarsiChar);
+            extraS = CreateExtra(sinput, m, FarsiChar);
         }
         else
         {
-            extraS = CreateExtra(sinput, (int)m, EnglishChar);
+            extraS = CreateExtra(sinput, m, EnglishChar);
         }
         CreateNeighbors(difficulty);
-        int remain = size * size - len - (int)m;
         // The extras are appended to the word, so fillArray places them as a continuation of the
         // same path.
         sinput = sinput + extraS;
-        ExtraIndex=fillArray(arr, sinput, (int)m, shuffleIndex, difficulty);
+        ExtraIndex=fillArray(arr, sinput, m, shuffleIndex, difficulty);
         fillArrayBlankRandomly(arr, "_");
 
         for (int i = 0; i < size; i++)
@@ -113,7 +110,6 @@ public class TableGenerator {
 	public string CreateExtra(string org,int n , char[] dic){
 		string extraS = string.Empty;
 		int out1 ;
-		int control = 0 ;
 		char ch = 'j';
 		
 			for(int i = 0 ;i < n ;i++){

@@ -54,10 +54,10 @@ public class Timer : MonoBehaviour {
 		int h,m;
 		string outS=string.Empty;
 
-		h=(int)(Seconds/3600);
+		h=Seconds/3600;
 		Seconds-=h*3600;
 
-		m=(int)(Seconds/60);
+		m=Seconds/60;
 		Seconds-=m*60;
 
 		if(h>0)

@@ -19,8 +19,8 @@ public class TreeGrowth : MonoBehaviour {
 
 	void Start () {
 
-		float widthRatio = (float)Screen.width / (float)1080;
-		float heightRatio = (float)Screen.height/(float)1920;
+		float widthRatio = (float)Screen.width / 1080;
+		float heightRatio = (float)Screen.height/1920;
 
         // Scales by the aspect ratio relative to 1080x1920. A 1080x2160 screen gives widthRatio 1
         // and heightRatio 1.125, so the scale is multiplied by 1.125.
@@ -53,7 +53,7 @@ public class TreeGrowth : MonoBehaviour {
 		TextAsset chapterFile = Resources.Load(SaveSystem.Instance.GetCurrentLanguage()+"Chapter") as TextAsset;
 		// Splits the file on newline. Each line must parse as an int, and at least seven lines are
 		// read as ascending level thresholds.
-		string[] chapters = chapterFile.text.Split(System.Convert.ToChar(10));
+		string[] chapters = chapterFile.text.Split('\n');
 		// Clears the glows, the saved prize and the note before the stage is recomputed.
 		SetPrizeParameter (-1, false);
 		int i;
