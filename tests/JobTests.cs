@@ -8,7 +8,7 @@ using Xunit;
 // One short test a job of the game, run through the host's scenes and commands.
 public class JobTests {
 	[Fact]
-	public void J01_SplashShowsLoadingThenTheMenu () {
+	public void SplashShowsLoadingThenTheMenu () {
 		Session game = new Session ();
 		string look = game.Do ("look");
 		Assert.Contains ("scene Splash", look);
@@ -19,7 +19,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J02_ChoosingALanguageListsItsLevelsAndGrowsTheTree () {
+	public void ChoosingALanguageListsItsLevelsAndGrowsTheTree () {
 		Session game = new Session ();
 		string look = game.Do ("wait 1", "tap english", "look");
 		Assert.Contains ("[Level1]", look);
@@ -30,7 +30,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J03_AReachedLevelOpensAndALockedOneIsRefused () {
+	public void AReachedLevelOpensAndALockedOneIsRefused () {
 		Session game = Session.English (1, 0, 0);
 		Assert.Contains ("Level9 does not answer", game.Do ("tap Level9", "wait 1.5"));
 		string look = game.Do ("tap Level2", "wait 1.5", "look");
@@ -39,13 +39,13 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J04_PlayEntersTheFurthestLevelOnceALanguageIsChosen () {
+	public void PlayEntersTheFurthestLevelOnceALanguageIsChosen () {
 		Assert.Contains ("scene Menu", new Session ().Do ("wait 1", "tap Play", "wait 1.5", "look"));
 		Assert.Contains ("Level: 3", Session.English (2, 1, 0).Do ("tap Play", "wait 1.5", "look"));
 	}
 
 	[Fact]
-	public void J05_FlingPagesTheLevelListWithinItsPages () {
+	public void FlingPagesTheLevelListWithinItsPages () {
 		Session game = Session.English (0, 0, 0);
 		Assert.Contains ("Levels: page 2 of 4", game.Do ("fling left", "look"));
 		Assert.Contains ("Levels: page 4 of 4", game.Do ("fling left", "fling left", "fling left", "look"));
@@ -53,7 +53,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J06_TheTreeGrowsAChapterAndItsPrizeIsPaidOnce () {
+	public void TheTreeGrowsAChapterAndItsPrizeIsPaidOnce () {
 		Session game = new Session ();
 		game.Do ("wait 1", "tap english");
 		string tap = game.Do ("tap Tree", "wait 4", "look");
@@ -71,7 +71,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J07_SoundOffStaysOffAcrossARestart () {
+	public void SoundOffStaysOffAcrossARestart () {
 		string prefs = Session.Prefs ();
 		Assert.Contains ("(NoSound)", new Session (prefs).Do ("wait 1", "tap Sound", "look"));
 		Session again = new Session (prefs);
@@ -82,13 +82,13 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J08_TheCameraFitsTheScreen () {
+	public void TheCameraFitsTheScreen () {
 		Assert.Contains ("Main Camera: size 3.75, background at y -3.75", new Session (null, 1536, 2048).Do ("wait 1", "look"));
 		Assert.Contains ("Main Camera: size 5.525", new Session (null, 720, 1600).Do ("wait 1", "look"));
 	}
 
 	[Fact]
-	public void J09_TheGridHoldsTheAnswerDecoysAndEmptyCells () {
+	public void TheGridHoldsTheAnswerDecoysAndEmptyCells () {
 		Session game = new Session ();
 		string look = game.Do ("wait 1", "tap farsi", "tap Tree", "wait 4", "look");
 		Assert.Contains ("TopText: ﻪﺑﺮﮔ (FarsiFont)", look);
@@ -101,7 +101,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J10_SpellingTheAnswerWinsTenCoinsAndGoesOn () {
+	public void SpellingTheAnswerWinsTenCoinsAndGoesOn () {
 		Session game = Session.Playing (0, 0, 0);
 		string won = game.Do (Session.Answer (), "look");
 		Assert.Contains ("ShowText: ﻪﺑﺮﮔ", won);
@@ -112,7 +112,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J11_AWrongWordIsTakenBackAndHintsComeBack () {
+	public void AWrongWordIsTakenBackAndHintsComeBack () {
 		Session game = Session.Playing (1, 0, 100);
 		game.Do ("tap Hint");
 		string swiped = game.Do ("swipe 0,0 0,1", "look");
@@ -121,7 +121,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J12_AHintShowsTheNextLetterForItsPriceOrOpensTheShop () {
+	public void AHintShowsTheNextLetterForItsPriceOrOpensTheShop () {
 		Session game = Session.Playing (1, 0, 30);
 		string look = game.Do ("tap Hint", "wait 2.5", "look");
 		Assert.Contains ("ShowText: ﺱ", look);
@@ -131,7 +131,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J13_HidingADecoyIsPaidUntilNoneIsLeft () {
+	public void HidingADecoyIsPaidUntilNoneIsLeft () {
 		Session game = Session.Playing (1, 0, 100, "firsthideTut", 1);
 		string look = game.Do ("tap Hide", "wait 2.5", "look");
 		Assert.Equal (80, Session.Coins (look));
@@ -141,7 +141,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J14_ANewGridIsPaidOrOpensTheShop () {
+	public void ANewGridIsPaidOrOpensTheShop () {
 		Session game = Session.Playing (1, 0, 10);
 		string before = game.Do ("look");
 		string after = game.Do ("tap Regenerate", "wait 2.5", "look");
@@ -152,7 +152,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J15_TheTutorialsOfTheFirstTwoLevels () {
+	public void TheTutorialsOfTheFirstTwoLevels () {
 		Session game = new Session ();
 		string first = game.Do ("wait 1", "tap english", "tap Tree", "wait 4.5", "look");
 		Assert.Contains ("[TopTextTutorial]", first);
@@ -174,7 +174,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J16_BackClosesTheShopThenLeaves () {
+	public void BackClosesTheShopThenLeaves () {
 		Session game = Session.Playing (1, 0, 0);
 		string back = game.Do ("tap Shop", "back", "wait 1.5", "look");
 		Assert.Contains ("scene Game", back);
@@ -184,12 +184,12 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J17_TheShopButtonOpensTheShopPanel () {
+	public void TheShopButtonOpensTheShopPanel () {
 		Assert.Contains ("Shop animator: showshoppanel", Session.Playing (1, 0, 0).Do ("tap Shop", "look"));
 	}
 
 	[Fact]
-	public void J18_TheCoinCounterCountsWithABurstAndASound () {
+	public void TheCoinCounterCountsWithABurstAndASound () {
 		Session game = new Session ();
 		string given = game.Do ("wait 1", "tap Site", "wait 1.6", "look");
 		Assert.Contains ("particles: CoinBurst", given);
@@ -204,7 +204,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J19_APackIsNotPaidForAndGivesNothing () {
+	public void APackIsNotPaidForAndGivesNothing () {
 		Session game = new Session ();
 		string bought = game.Do ("wait 1", "tap Pack2", "wait 2.5", "look");
 		Assert.Contains ("purchase of 2_pack: not paid", bought);
@@ -212,7 +212,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J20_ADiscountIsScheduledShownCountedDownAndPaid () {
+	public void ADiscountIsScheduledShownCountedDownAndPaid () {
 		string first = new Session ().Do ("wait 1");
 		Assert.Contains ("notification 3 in ", first);
 		Assert.Contains ("notification 5 in ", first);
@@ -239,7 +239,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J21_TheEidPromotionIsOver () {
+	public void TheEidPromotionIsOver () {
 		Session game = new Session ();
 		Assert.Contains ("Eide Tamom Shod", game.Do ("wait 1"));
 		Assert.Equal (-1, PlayerPrefs.GetInt ("Eeid_Sale"));
@@ -247,19 +247,19 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J22_TheStoreOpens () {
+	public void TheStoreOpens () {
 		Assert.Contains ("StorePanel animator: open", new Session ().Do ("wait 1", "tap Store", "look"));
 	}
 
 	[Fact]
-	public void J23_OurSitePaysThirtyCoinsOnce () {
+	public void OurSitePaysThirtyCoinsOnce () {
 		string site = new Session ().Do ("wait 1", "tap Site", "wait 2.5", "tap Site", "wait 2.5", "look");
 		Assert.Equal (2, site.Split ("open url: http://garvaliostudio.com/").Length - 1);
 		Assert.Equal (30, Session.Coins (site));
 	}
 
 	[Fact]
-	public void J24_ThePhoneIsAskedForEachActivity () {
+	public void ThePhoneIsAskedForEachActivity () {
 		Session game = new Session ();
 		string asked = game.Do ("wait 1", "tap Instagram", "tap Share", "tap Rate", "tap OtherGames", "tap Instagram", "tap Share", "wait 2.5", "look");
 		Assert.Contains ("start activity: android.content.Intent(android.content.Intent.ACTION_VIEW, android.net.Uri.parse(http://instagram.com/_u/garvaliostudio)).setPackage(com.instagram.android)", asked);
@@ -272,7 +272,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J25_TapsellAnswersAndOneObjectIsKept () {
+	public void TapsellAnswersAndOneObjectIsKept () {
 		Session game = new Session ();
 		Assert.Contains ("tapsell: the offer wall needs the Tapsell service", game.Do ("wait 1", "tap Tapsell"));
 		game.Do ("tap english", "tap Tree", "wait 4", "tap Menu", "wait 1.5");
@@ -281,7 +281,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J26_TheEidGiftPaysOnceAndFades () {
+	public void TheEidGiftPaysOnceAndFades () {
 		Session game = new Session ();
 		game.Do ("wait 1");
 		Sekemajani free = UnityEngine.Object.FindObjectOfType<Sekemajani> ();
@@ -292,7 +292,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J27_AButtonClicksAndItsSoundObjectGoes () {
+	public void AButtonClicksAndItsSoundObjectGoes () {
 		Session game = new Session ();
 		Assert.Contains ("sound: click", game.Do ("wait 1", "tap Store"));
 		Assert.NotNull (Session.Named ("OneShotAudio"));
@@ -301,7 +301,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J28_ProgressIsKeptAcrossARestart () {
+	public void ProgressIsKeptAcrossARestart () {
 		string prefs = Session.Prefs ();
 		Session game = new Session (prefs);
 		game.Do ("wait 1", "tap english", "tap Tree", "wait 4");
@@ -313,7 +313,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J29_KeptObjectsStayOneOfEachAcrossScenes () {
+	public void KeptObjectsStayOneOfEachAcrossScenes () {
 		Session game = Session.Playing (0, 0, 0);
 		string menu = game.Do ("tap Menu", "wait 1.5", "look");
 		foreach (string kept in new[] { "DataParser", "SaveSystem", "IAPBazzar", "Music" }) {
@@ -324,7 +324,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J30_AdEventsReachTheirHandlers () {
+	public void AdEventsReachTheirHandlers () {
 		StringWriter output = new StringWriter ();
 		Console.SetOut (output);
 		AdListener listener = new AdListener ();
